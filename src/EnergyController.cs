@@ -1,0 +1,54 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds an object's energy; the setter reacts to every change, so assign through Energy rather
+/// than _Energy to get scoring, destruction and bar updates.
+/// </summary>
+public class EnergyController : MonoBehaviour {
+
+	public GameObject EnergyBarFront;
+	public float _Energy = 100f;
+		
+	public float Energy {
+		get {
+			return _Energy;		
+		}
+		set {
+			_Energy = value;
+			if ( _Energy <= 0 ) 
+			{
+				if ( gameObject.tag == "Enemy" || gameObject.name == "Pickup") {
+					GameController.Instance.IncScore ( GetComponent<Score>().ScoreValue );
+				}
+				
+				// The goal waits 0.75 s before destruction so its death effects can play first.
+				if ( tag == "Goal") {
+					Invoke ( "Path_1", 0.75f);
+				} else {
+					GetComponent<Destruction>().enabled = true;				
+				}
+
+			} else {
+				if (EnergyBarFront != null ) {
+					EnergyBarFront.GetComponent<EnergyBarController>().SetValue(_Energy);	
+				}			
+			}
+
+			// Runs on every change, including the fatal one, so the goal's handler sees the final
+			// value.
+			if ( tag == "Goal") {
+				SendMessageUpwards( "CheckEnergy", _Energy);
+			}
+
+		}
+	}
+
+	private void Path_1() {
+		GetComponent<Destruction>().enabled = true;		
+	}
+
+	public void ApplyDamage(float n) {
+		Energy-=n;
+	}
+
+}

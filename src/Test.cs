@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class Test : MonoBehaviour {
+
+	/// <summary>
+	/// Places this object at the left edge of the screen, vertically centred.
+	/// </summary>
+	void Awake ( ) {
+
+		Vector3 aux;
+
+		aux = Camera.main.ScreenToWorldPoint( new Vector3 (0, Screen.height/2.0f, Camera.main.nearClipPlane ) );
+		transform.position = aux;
+
+	}
+
+}
