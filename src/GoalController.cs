@@ -36,7 +36,7 @@ public class GoalController : MonoBehaviour {
 	}
 
 	// si baja la energía de la base principal actualiza el estado visual de la barrera protectora
-	void CheckEnergy( int currentEnergy ) {
+	void CheckEnergy( float currentEnergy ) {
 
 		Debug.Log ( currentEnergy );
 		// Thresholds are tested lowest first, so only the deepest reached stage fires per hit;
