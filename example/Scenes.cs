@@ -21,7 +21,7 @@ public static class Scenes {
 	}
 
 	static void Main() {
-		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Register();
 		SceneManager.LoadScene("menu");
 		Host.Frame();
@@ -69,7 +69,9 @@ public static class Scenes {
 		}
 		s += " | shown: " + (shown.Count > 0 ? string.Join(" ", shown) : "-");
 		if (gc != null) {
-			s += " | enemies " + Host.Objects.Count(g => g.CompareTag("Enemy")) + " pickups " + Host.Objects.Count(g => g.GetComponent<PickupController>() != null)
+			var pickups = Host.Objects.Select(g => g.GetComponent<PickupController>()).Where(p => p != null).ToList();
+			s += " | enemies " + Host.Objects.Count(g => g.CompareTag("Enemy")) + " pickups " + pickups.Count
+				+ string.Concat(pickups.Select(p => " (" + p.Pickup + " y " + p.transform.position.y.ToString("0.00") + ")"))
 				+ " shots " + Host.Objects.Count(g => g.CompareTag("PlayerShoot"));
 			var player = GameObject.Find("Player");
 			var goal = GameObject.Find("Goal");

@@ -82,12 +82,11 @@ namespace UnityEngine {
 		}
 	}
 
-	/// <summary>Stops by itself after duration seconds of scaled time.</summary>
+	/// <summary>Stops by itself a tenth of a second of scaled time after Play.</summary>
 	public class ParticleSystem : Component {
-		public float duration = 0.1f;
 		float playedAt = float.NegativeInfinity;
 
 		public void Play() => playedAt = Time.time;
-		public bool isStopped => Time.time >= playedAt + duration;
+		public bool isStopped => Time.time >= playedAt + 0.1f;
 	}
 }

@@ -114,10 +114,9 @@ namespace UnityEngine {
 				}
 			}
 			Physics2D.Step(objects);
-			foreach (var g in destroying.ToList()) {
-				Kill(g);
-			}
+			var dying = destroying.ToList();
 			destroying.Clear();
+			dying.ForEach(Kill);
 			Input.EndFrame();
 		}
 

@@ -63,10 +63,10 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// Takes effect at the end of the frame, with the children.
+		/// Destroys a game object at the end of the frame, with its children.
 		/// </summary>
 		public static void Destroy(Object obj) {
-			Host.destroying.Add(obj as GameObject ?? ((Component)obj).gameObject);
+			Host.destroying.Add((GameObject)obj);
 		}
 	}
 
@@ -84,8 +84,6 @@ namespace UnityEngine {
 			transform = AddComponent<Transform>();
 			Host.roots.Add(this);
 		}
-
-		public bool activeSelf => active;
 
 		public bool activeInHierarchy => active && (transform.parentTransform is null || transform.parentTransform.gameObject.activeInHierarchy);
 
@@ -131,7 +129,6 @@ namespace UnityEngine {
 
 		public Transform transform => gameObject.transform;
 		public string tag => gameObject.tag;
-		public string name => gameObject.name;
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public T[] GetComponents<T>() => gameObject.GetComponents<T>();

@@ -25,9 +25,7 @@ namespace UnityEngine {
 	}
 
 	/// <summary>Only carried from one transform to another: rotations are not applied.</summary>
-	public struct Quaternion {
-		public float x, y, z, w;
-	}
+	public struct Quaternion { }
 
 	public struct Color {
 		public float r, g, b, a;
@@ -35,7 +33,7 @@ namespace UnityEngine {
 	}
 
 	public struct LayerMask {
-		public int value;
+		int value;
 		public static implicit operator int(LayerMask mask) => mask.value;
 		public static implicit operator LayerMask(int value) => new LayerMask { value = value };
 	}
