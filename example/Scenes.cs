@@ -69,10 +69,11 @@ public static class Scenes {
 		}
 		s += " | shown: " + (shown.Count > 0 ? string.Join(" ", shown) : "-");
 		if (gc != null) {
-			var pickups = Host.Objects.Select(g => g.GetComponent<PickupController>()).Where(p => p != null).ToList();
-			s += " | enemies " + Host.Objects.Count(g => g.CompareTag("Enemy")) + " pickups " + pickups.Count
+			var objects = Host.Objects.ToList();
+			var pickups = objects.Select(g => g.GetComponent<PickupController>()).Where(p => p != null).ToList();
+			s += " | enemies " + objects.Count(g => g.CompareTag("Enemy")) + " pickups " + pickups.Count
 				+ string.Concat(pickups.Select(p => " (" + p.Pickup + " y " + p.transform.position.y.ToString("0.00") + ")"))
-				+ " shots " + Host.Objects.Count(g => g.CompareTag("PlayerShoot"));
+				+ " shots " + objects.Count(g => g.CompareTag("PlayerShoot"));
 			var player = GameObject.Find("Player");
 			var goal = GameObject.Find("Goal");
 			s += player != null ? " | player y " + player.transform.position.y.ToString("0.00") + " energy " + player.GetComponent<EnergyController>().Energy : " | player gone";

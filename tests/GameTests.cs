@@ -8,8 +8,6 @@ using static Play;
 /// <summary>One test per game job (G1–G18 of JOBS.md).</summary>
 public class GameTests {
 
-	static float Private(object target, string field) => (float)target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);
-
 	[Fact]
 	public void G1_GameOpensWithStateClearedAndEveryTextWritten() {
 		File.Delete("PlayerPrefs.txt");

@@ -49,6 +49,9 @@ static class Play {
 		return e;
 	}
 
+	/// <summary>A private float of a script, for what the screen does not show.</summary>
+	public static float Private(object target, string field) => (float)target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);
+
 	/// <summary>The pixel at a world height, for touch.</summary>
 	public static float PixelY(float y) => (y / 5 + 1) / 2 * Screen.height;
 }

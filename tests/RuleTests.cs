@@ -28,13 +28,12 @@ public class RuleTests {
 	public void TheDifficultyRampStopsOnceTheLevelIsUnderHalf() {
 		Load("gamescene");
 		var gc = Game;
-		var level = typeof(GameController).GetField("Level", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-		while ((float)level.GetValue(gc) >= 0.5f) {
+		while (Private(gc, "Level") >= 0.5f) {
 			gc.IncDiff();
 		}
-		float last = (float)level.GetValue(gc);
+		float last = Private(gc, "Level");
 		Host.Run(20);
-		Assert.Equal(last, (float)level.GetValue(gc));
+		Assert.Equal(last, Private(gc, "Level"));
 	}
 
 	[Fact]
