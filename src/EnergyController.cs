@@ -14,10 +14,12 @@ public class EnergyController : MonoBehaviour {
 			return _Energy;		
 		}
 		set {
+			// Only the hit that crosses zero scores; later hits before destruction do not.
+			bool wasAlive = _Energy > 0;
 			_Energy = value;
 			if ( _Energy <= 0 ) 
 			{
-				if ( gameObject.tag == "Enemy" || gameObject.name == "Pickup") {
+				if ( wasAlive && (gameObject.tag == "Enemy" || gameObject.name == "Pickup")) {
 					GameController.Instance.IncScore ( GetComponent<Score>().ScoreValue );
 				}
 				

@@ -161,7 +161,7 @@ public class UIGameActions : MonoBehaviour {
 		}
 		PlayClick();
 		GameController.MUSIC = !GameController.MUSIC;
-		if (GameController.MUSIC && !GameController.DIALOG) {
+		if (GameController.MUSIC && !GameController.DIALOG && !GameController.PAUSE) {
 			GetComponents<AudioSource> () [4].Play ();
 		} else {
 			GetComponents<AudioSource> () [4].Pause ();

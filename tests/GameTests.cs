@@ -234,6 +234,7 @@ public class GameTests {
 		var e = Enemy();
 		int points = e.GetComponent<Score>().ScoreValue;
 		e.SendMessage("ApplyDamage", 100f);
+		e.SendMessage("ApplyDamage", 100f);
 		Host.Run(0.05f);
 		Assert.True(e == null);
 		Assert.Equal(points.ToString("00000000"), Get<Text>("Score").text);
