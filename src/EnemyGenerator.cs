@@ -37,7 +37,7 @@ public class EnemyGenerator : MonoBehaviour {
 	public GameObject Enemy33;					// GameObject creado
 	public GameObject Enemy34;					// GameObject creado
 	
-	private float timer_Create4;	// veces entre creación de enemigos
+	private float timer_Create;	// veces entre creación de enemigos
 	private float timerStartIn;
 
 	private Vector3 max_x = Vector3.zero;	// screen bounds
@@ -52,7 +52,7 @@ public class EnemyGenerator : MonoBehaviour {
 	public void NewRate ( float n ) {
 		
 		// Restarting the timer makes the next spawn a full interval away.
-		timer_Create4 = n;
+		timer_Create = n;
 		timerStartIn = 0;
 	}
 
@@ -60,7 +60,7 @@ public class EnemyGenerator : MonoBehaviour {
 	void Start ()
 	{
 
-		timer_Create4 = Level;
+		timer_Create = Level;
 		timerStartIn = 0;
 
 		// dimenesiones de pantalla para rebotar
@@ -78,15 +78,15 @@ public class EnemyGenerator : MonoBehaviour {
 		}
 
 		timerStartIn += Time.deltaTime;
-		if ( timerStartIn > timer_Create4 ) {
+		if ( timerStartIn > timer_Create ) {
 			timerStartIn = 0;
-			CreateEnemy4 ();
+			CreateEnemy ();
 		}
 
 	}
 	
 	
-	void CreateEnemy4()
+	void CreateEnemy()
 	{
 
 		// Random.Range excludes 34, so each of the 34 prefabs has an equal chance; adding a prefab

@@ -32,7 +32,7 @@ public class GameTests {
 		Host.Run(8.6f);
 		float level = 3 * 0.95f * 0.95f;
 		Assert.Equal(level, Private(gc, "Level"), 0.0001f);
-		Assert.Equal(level, Private(gc.GetComponent<EnemyGenerator>(), "timer_Create4"), 0.0001f);
+		Assert.Equal(level, Private(gc.GetComponent<EnemyGenerator>(), "timer_Create"), 0.0001f);
 		Assert.Equal(level * 0.95f, Private(gc.GetComponent<PickupGenerator>(), "GenerationRate"), 0.0001f);
 	}
 
