@@ -25,7 +25,7 @@ public class EnergyController : MonoBehaviour {
 				
 				// The goal waits 0.75 s before destruction so its death effects can play first.
 				if ( tag == "Goal") {
-					Invoke ( "Path_1", 0.75f);
+					Invoke ( "EnableDestruction", 0.75f);
 				} else {
 					GetComponent<Destruction>().enabled = true;				
 				}
@@ -45,7 +45,7 @@ public class EnergyController : MonoBehaviour {
 		}
 	}
 
-	private void Path_1() {
+	private void EnableDestruction() {
 		GetComponent<Destruction>().enabled = true;		
 	}
 

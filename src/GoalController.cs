@@ -105,7 +105,7 @@ public class GoalController : MonoBehaviour {
 		if ( GetComponent<EnergyController>().Energy <= 0 ) {
 			Debug.Log ( "GAME OVER - GOAL DESTROYED" );
 			if ( UI != null) {
-				UI.GetComponent<UIGameActions>().Patch_2(); 
+				UI.GetComponent<UIGameActions>().GoalDestroyed(); 
 			}
 		}
 

@@ -119,7 +119,7 @@ public class PlayerController : MonoBehaviour {
 		if ( GetComponent<EnergyController>().Energy <= 0 ) {
 			Debug.Log ("GAME OVER - PLAYE DEATH");
 			if (UI != null) {
-				UI.GetComponent<UIGameActions>().Patch_1(); 
+				UI.GetComponent<UIGameActions>().PlayerDestroyed(); 
 			}
 		}
 

@@ -274,11 +274,11 @@ public class UIGameActions : MonoBehaviour {
     /// Invoke counts scaled time, so the 2 second delay does not run out while timeScale is 0. The
     /// string must match the method name.
     /// </summary>
-    public void Patch_1() {
+    public void PlayerDestroyed() {
         Invoke("OnPlayerDeath", 2);
     }
 
-    public void Patch_2() {
+    public void GoalDestroyed() {
         Invoke("OnGoalDeath", 2);
     }
 
