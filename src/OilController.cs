@@ -23,7 +23,7 @@ public class OilController : MonoBehaviour {
 	void Start () {
 
 		// The slick stays fully opaque for TimeSpan seconds before fading.
-		Invoke ( "StarAlphaDecrease", TimeSpan);
+		Invoke ( "StartAlphaDecrease", TimeSpan);
 
 	}
 	
@@ -42,7 +42,7 @@ public class OilController : MonoBehaviour {
 
 	}
 
-	void StarAlphaDecrease() {
+	void StartAlphaDecrease() {
 		bStarted = true;	
 	}
 
