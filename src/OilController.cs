@@ -65,7 +65,7 @@ public class OilController : MonoBehaviour {
 	void EndOil() {
 
 		// restore speed of contained enemies
-		Vector2	spawnPosition = (Vector2)transform.position;
+		Vector2	spawnPosition = transform.position;
 		// Enemies still inside when the slick is destroyed would never get OnTriggerExit2D, so
 		// their speed is restored here.
 		Collider2D[] col = Physics2D.OverlapCircleAll(spawnPosition,

@@ -17,7 +17,7 @@ public class SW1Explosion : MonoBehaviour {
 			GameController.Instance.PlayExplosion(Random.Range (0, 5));				// Objetos de ataque ( disparos, choques, bombas, .. )
 		}
 
-		Vector2	spawnPosition = (Vector2)transform.position;
+		Vector2	spawnPosition = transform.position;
 
 		Collider2D[] col = Physics2D.OverlapCircleAll(spawnPosition,
 		                                              DamageRadius,

@@ -7,10 +7,7 @@ public class Test : MonoBehaviour {
 	/// </summary>
 	void Awake ( ) {
 
-		Vector3 aux;
-
-		aux = Camera.main.ScreenToWorldPoint( new Vector3 (0, Screen.height/2.0f, Camera.main.nearClipPlane ) );
-		transform.position = aux;
+		transform.position = Camera.main.ScreenToWorldPoint( new Vector3 (0, Screen.height/2.0f, Camera.main.nearClipPlane ) );
 
 	}
 
