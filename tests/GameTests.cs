@@ -5,11 +5,11 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-/// <summary>One test per game job (G1–G18 of JOBS.md).</summary>
+/// <summary>One test per game job.</summary>
 public class GameTests {
 
 	[Fact]
-	public void G1_GameOpensWithStateClearedAndEveryTextWritten() {
+	public void GameOpensWithStateClearedAndEveryTextWritten() {
 		File.Delete("PlayerPrefs.txt");
 		PlayerPrefs.SetInt("highscore", 1234);
 		GameController.PAUSE = GameController.DIALOG = GameController.GAMEOVER = true;
@@ -25,7 +25,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G2_EveryIntervalTheLevelShrinksAndReachesBothGenerators() {
+	public void EveryIntervalTheLevelShrinksAndReachesBothGenerators() {
 		Load("gamescene");
 		var gc = Game;
 		Assert.Equal(3 * 0.95f, Private(gc, "Level"), 0.0001f);
@@ -37,7 +37,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G3_EnemiesEnterAtTheRightOnAnEdgeAndMoveLeft() {
+	public void EnemiesEnterAtTheRightOnAnEdgeAndMoveLeft() {
 		Load("gamescene");
 		var e = Enemy();
 		Assert.Equal(8.333f * 0.8f, e.transform.position.x, 0.02f);
@@ -48,7 +48,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G4_PickupsAppearAheadOfThePlayerAndAShotCollectsThem() {
+	public void PickupsAppearAheadOfThePlayerAndAShotCollectsThem() {
 		Load("gamescene");
 		GameObject p = null;
 		while (p == null) {
@@ -72,7 +72,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G5_ATouchMovesTheShipToItsHeightAndFiresTheSelectedWeapon() {
+	public void ATouchMovesTheShipToItsHeightAndFiresTheSelectedWeapon() {
 		Load("gamescene");
 		Host.Touch(100, 400);
 		var player = GameObject.Find("Player");
@@ -93,7 +93,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G6_WeaponTogglesAreExclusiveAndAnEmptyWeaponFallsBackToTheFirst() {
+	public void WeaponTogglesAreExclusiveAndAnEmptyWeaponFallsBackToTheFirst() {
 		Load("gamescene");
 		Host.Click("Mode2");
 		Assert.Equal(new[] { false, true, false }, new[] { "Mode1", "Mode2", "Mode3" }.Select(n => Get<Toggle>(n).isOn));
@@ -115,7 +115,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G7_PauseStopsTimeShowsTheTextAndPausesTheMusic() {
+	public void PauseStopsTimeShowsTheTextAndPausesTheMusic() {
 		Load("gamescene");
 		Host.Click("Pause");
 		Assert.Equal(0, Time.timeScale);
@@ -128,7 +128,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G8_TheExitDialogPausesWithoutTheTextAndExitOkGoesToTheMenu() {
+	public void TheExitDialogPausesWithoutTheTextAndExitOkGoesToTheMenu() {
 		File.Delete("PlayerPrefs.txt");
 		Load("gamescene");
 		Host.Key(KeyCode.Escape);
@@ -151,7 +151,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G9_ASuperWeaponPutsItsTargetAtTheButtonSpendsAChargeAndStopsTime() {
+	public void ASuperWeaponPutsItsTargetAtTheButtonSpendsAChargeAndStopsTime() {
 		Load("gamescene");
 		Host.Click("SW2");
 		Assert.Equal(0, Time.timeScale);
@@ -166,7 +166,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G10_TheBombsExplosionsGoOffInTurnAndHitEachEnemyOnce() {
+	public void TheBombsExplosionsGoOffInTurnAndHitEachEnemyOnce() {
 		Load("gamescene");
 		var e = Enemy(1000);
 		Host.Click("SW1");
@@ -186,7 +186,7 @@ public class GameTests {
 	static readonly string[] Explosions = { "Explosion1", "Explosion2", "Explosion3", "Explosion4" };
 
 	[Fact]
-	public void G11_AnEnemyTouchingTheMineSetsOffItsExplosion() {
+	public void AnEnemyTouchingTheMineSetsOffItsExplosion() {
 		Load("gamescene");
 		var e = Enemy(1000);
 		Host.Click("SW2");
@@ -201,7 +201,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G12_TheOilSlickSlowsEnemiesInsideFadesAndGoes() {
+	public void TheOilSlickSlowsEnemiesInsideFadesAndGoes() {
 		Load("gamescene");
 		var e = Enemy();
 		var speed = e.GetComponent<EnemySpeedController>();
@@ -225,7 +225,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G13_ApplyDamageLowersEnergyAndAtZeroAnEnemyScoresAndGoes() {
+	public void ApplyDamageLowersEnergyAndAtZeroAnEnemyScoresAndGoes() {
 		Load("gamescene");
 		var player = GameObject.Find("Player");
 		player.SendMessage("ApplyDamage", 30f);
@@ -247,7 +247,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G14_TheBaseLosesABarrierPieceAndFadesAtEachThreshold() {
+	public void TheBaseLosesABarrierPieceAndFadesAtEachThreshold() {
 		Load("gamescene");
 		var goal = GameObject.Find("Goal");
 		var baseSprite = Get<SpriteRenderer>("Base");
@@ -264,7 +264,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G15_ThePlayerDestroyedAtZeroEnergyBringsGameOverTwoSecondsLater() {
+	public void ThePlayerDestroyedAtZeroEnergyBringsGameOverTwoSecondsLater() {
 		Load("gamescene");
 		GameObject.Find("Player").SendMessage("ApplyDamage", 100f);
 		Host.Run(1.9f);
@@ -275,7 +275,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G16_GameOverShowsItsDialogSavesTheHighScoreAndStopsThePlay() {
+	public void GameOverShowsItsDialogSavesTheHighScoreAndStopsThePlay() {
 		File.Delete("PlayerPrefs.txt");
 		Load("gamescene");
 		Game.IncScore(500);
@@ -296,7 +296,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G17_ShotsAndEnemiesLeavingTheViewAreRemoved() {
+	public void ShotsAndEnemiesLeavingTheViewAreRemoved() {
 		Load("gamescene");
 		var e = Enemy();
 		e.transform.position = new Vector3(-8.8f, 0, 0);
@@ -309,7 +309,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G18_TheBaseIsPlacedAtTheLeftEdgeVerticallyCentred() {
+	public void TheBaseIsPlacedAtTheLeftEdgeVerticallyCentred() {
 		Load("gamescene");
 		var p = GameObject.Find("Goal").transform.position;
 		Assert.Equal(-8.333f, p.x, 0.001f);

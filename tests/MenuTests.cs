@@ -3,11 +3,11 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-/// <summary>One test per menu job (M1–M5 of JOBS.md).</summary>
+/// <summary>One test per menu job.</summary>
 public class MenuTests {
 
 	[Fact]
-	public void M1_MenuOpensWithTimeRunningAndTogglesShowingTheInverseOfTheSettings() {
+	public void MenuOpensWithTimeRunningAndTogglesShowingTheInverseOfTheSettings() {
 		Time.timeScale = 0;
 		Load("menu", sound: true, music: false);
 		Assert.Equal(1, Time.timeScale);
@@ -21,7 +21,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void M2_PlayDestroysThePendingInterstitialAndLoadsTheGame() {
+	public void PlayDestroysThePendingInterstitialAndLoadsTheGame() {
 		Load("menu");
 		GameController.RequestInterstitial();
 		var ad = GameController.interstitial;
@@ -35,7 +35,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void M3_ExitOpensTheDialogNoClosesItOkQuits() {
+	public void ExitOpensTheDialogNoClosesItOkQuits() {
 		Load("menu");
 		GameController.RequestInterstitial();
 		Host.Key(KeyCode.Escape);
@@ -54,7 +54,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void M4_SoundAndMusicTogglesFlipTheSettingsAcrossScenes() {
+	public void SoundAndMusicTogglesFlipTheSettingsAcrossScenes() {
 		Load("menu");
 		Host.Click("Music");
 		Assert.False(GameController.MUSIC);
@@ -78,7 +78,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void M5_LeavingTheGameRequestsAnInterstitialOneTimeInTwoAndTheMenuShowsItOnce() {
+	public void LeavingTheGameRequestsAnInterstitialOneTimeInTwoAndTheMenuShowsItOnce() {
 		int requested = 0;
 		for (int i = 0; i < 40; i++) {
 			Load("gamescene");
